@@ -189,7 +189,7 @@ public static class Program
 		}
 	}
 
-	static string Digits(params Image[] images)
+	public static string Digits(params Image[] images)
 	{
 		return string.Concat(images.Select(image => image.sprite == null ? "-" : image.sprite.name));
 	}

@@ -53,7 +53,7 @@ public class LevelTests
 	{
 		LifeUIController two = Find(name).GetComponent<LifeUIController>();
 		Image[] images = two != null ? new[] { two.n0, two.n1 } : Find(name).GetComponent<CoinUIController>().numbers;
-		return string.Concat(images.Select(image => image.sprite.name));
+		return Program.Digits(images);
 	}
 
 	static string Clock(string name)
