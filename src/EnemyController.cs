@@ -66,12 +66,12 @@ public class EnemyController : MonoBehaviour {
         if(this.gameObject.name == "Enemy4"){
             if(incoming.gameObject.tag == "Floor"){
                 if(direction == StartDirection.MoveLeft){
-                    this.GetComponent<Rigidbody2D>().velocity = new Vector3(0,this.gameObject.transform.position.y,this.gameObject.transform.position.z);
+                    this.GetComponent<Rigidbody2D>().velocity = new Vector2(0,this.GetComponent<Rigidbody2D>().velocity.y);
                     direction = StartDirection.MoveRight;
                     StartCoroutine(WalkRight());
 
                 }else if(direction == StartDirection.MoveRight){
-                    this.GetComponent<Rigidbody2D>().velocity = new Vector3(0,this.gameObject.transform.position.y,this.gameObject.transform.position.z);
+                    this.GetComponent<Rigidbody2D>().velocity = new Vector2(0,this.GetComponent<Rigidbody2D>().velocity.y);
                     direction = StartDirection.MoveLeft;
                     StartCoroutine(WalkLeft());
                 }
@@ -107,7 +107,7 @@ public class EnemyController : MonoBehaviour {
         this.transform.rotation = Quaternion.AngleAxis(180, Vector3.up); 
         while(direction == StartDirection.MoveLeft && flagDestory == false)
         {
-            this.GetComponent<Rigidbody2D>().velocity = new Vector3(-2,this.gameObject.transform.position.y,this.gameObject.transform.position.z);
+            this.GetComponent<Rigidbody2D>().velocity = new Vector2(-2,this.GetComponent<Rigidbody2D>().velocity.y);
             yield return new WaitForSeconds(.1f);
         }
     }
@@ -117,7 +117,7 @@ public class EnemyController : MonoBehaviour {
         this.transform.rotation = Quaternion.AngleAxis(0, Vector3.up);
         while(direction == StartDirection.MoveRight && flagDestory == false)
         {
-            this.GetComponent<Rigidbody2D>().velocity = new Vector3(2,this.gameObject.transform.position.y,this.gameObject.transform.position.z);
+            this.GetComponent<Rigidbody2D>().velocity = new Vector2(2,this.GetComponent<Rigidbody2D>().velocity.y);
             yield return new WaitForSeconds(.1f);
         }
     }

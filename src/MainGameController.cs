@@ -53,14 +53,15 @@ public class MainGameController : MonoBehaviour
 	private bool showGameCompleted = true;
 
 	/// <summary>
-	/// Statics outlive a scene reload, so they are reset here from the inspector values before
-	/// other scripts run Start.
+	/// Statics outlive a scene reload, so they are reset here, from the inspector values where
+	/// there are any, before other scripts run Start.
 	/// </summary>
 	void Awake ()
 	{
 		instance = this;
 		iHealthStat = healthAmount;
 		iBulletAmount = bulletAmount;
+		iCoinScore = 0;
 		GameOver = false;
 		GameCompleted = false;
 	}
@@ -111,7 +112,7 @@ public class MainGameController : MonoBehaviour
 
 	void DecreaseTime()
 	{
-		if (GameOver == false) 
+		if (GameOver == false && GameCompleted == false) 
 		{
 			gameTimer--;
 			countTimer++;

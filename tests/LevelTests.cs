@@ -105,10 +105,12 @@ public class LevelTests
 	[Fact]
 	public void ShootingSpendsAmmoAndTheBulletGoesOnFirstContact()
 	{
+		Find("Player").transform.position = new Vector3(0, 2, 0);
 		Do("press Return", "wait 0.1");
 		GameObject bullet = Find("BulletShoot(Clone)");
 		Assert.Equal(1.5f, bullet.transform.position.x);
 		Assert.Equal(20f, Velocity(bullet.name).x);
+		Assert.Equal(0f, Velocity(bullet.name).y);
 		Assert.Equal(4, MainGameController.TotalBulletAmount);
 		Assert.Equal("04", Digits("Bullets"));
 		Do("touch BulletShoot(Clone) Wall");
@@ -138,12 +140,16 @@ public class LevelTests
 	{
 		Assert.Equal(-2f, Velocity("Enemy1").x);
 		Assert.Equal(2f, Velocity("Enemy4").x);
+		Find("Enemy1").transform.position = new Vector3(0, 3, 0);
+		Find("Enemy4").transform.position = new Vector3(0, 3, 0);
 		Do("touch Enemy1 Floor", "touch Enemy1 Player", "wait 0.1");
 		Assert.Equal(-2f, Velocity("Enemy1").x);
+		Assert.Equal(0f, Velocity("Enemy1").y);
 		Do("touch Enemy1 Wall", "wait 0.1");
 		Assert.Equal(2f, Velocity("Enemy1").x);
 		Do("touch Enemy4 Floor", "wait 0.1");
 		Assert.Equal(-2f, Velocity("Enemy4").x);
+		Assert.Equal(0f, Velocity("Enemy4").y);
 		Do("touch Enemy4 DeathFloor", "wait 1.9");
 		Assert.True(InScene("Enemy4"));
 		Do("wait 0.2");
@@ -243,9 +249,10 @@ public class LevelTests
 	public void ReplayRebuildsTheLevelAndQuitGoesToTheStartScene()
 	{
 		GameObject player = Find("Player");
-		Do("touch Player Enemy1", "press Return", "set MainGameController GameOver true");
+		Do("touch Player Enemy1", "press Return", "set MainGameController TotalCoinScore 30", "set MainGameController GameOver true");
 		Do("send MainGameController ReplayGame");
 		Assert.NotSame(player, Find("Player"));
+		Assert.Equal(0, MainGameController.TotalCoinScore);
 		Assert.Equal(3, MainGameController.TotalHealthStat);
 		Assert.Equal(5, MainGameController.TotalBulletAmount);
 		Assert.False(MainGameController.GameOver);
