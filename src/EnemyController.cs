@@ -16,15 +16,15 @@ public class EnemyController : MonoBehaviour {
     public StartDirection direction = StartDirection.MoveLeft;
     private SpriteRenderer useSpriteRenderer;
 
-    private bool flagDestory;
+    private bool flagDestroy;
 
     void Start () {
         useSpriteRenderer = (SpriteRenderer)this.gameObject.GetComponent<Renderer>();
 
-        if(direction == StartDirection.MoveLeft && flagDestory == false){
+        if(direction == StartDirection.MoveLeft && flagDestroy == false){
             StartCoroutine(WalkLeft());
         }   
-        if(direction == StartDirection.MoveRight && flagDestory == false){
+        if(direction == StartDirection.MoveRight && flagDestroy == false){
             StartCoroutine(WalkRight());   
         }
     }
@@ -37,8 +37,8 @@ public class EnemyController : MonoBehaviour {
     /// sure the destroy is scheduled only once and also ends the walk loops.
     /// </summary>
     void FixedUpdate(){
-        if(useSpriteRenderer.enabled == false && flagDestory == false){
-            flagDestory = true;
+        if(useSpriteRenderer.enabled == false && flagDestroy == false){
+            flagDestroy = true;
             Invoke("DestroyObj",0.5f);
         }
     }
@@ -84,7 +84,7 @@ public class EnemyController : MonoBehaviour {
         if(incoming.gameObject.tag == "BulletShoot"){
             BoxCollider2D thisCollider = this.gameObject.GetComponent<BoxCollider2D>();
             thisCollider.isTrigger = true;
-            flagDestory = true;
+            flagDestroy = true;
             Invoke("DestroyObj",2f);
         }
         if(incoming.gameObject.tag == "DeathFloor"){
@@ -105,7 +105,7 @@ public class EnemyController : MonoBehaviour {
     IEnumerator WalkLeft()
     {
         this.transform.rotation = Quaternion.AngleAxis(180, Vector3.up); 
-        while(direction == StartDirection.MoveLeft && flagDestory == false)
+        while(direction == StartDirection.MoveLeft && flagDestroy == false)
         {
             this.GetComponent<Rigidbody2D>().velocity = new Vector2(-2,this.GetComponent<Rigidbody2D>().velocity.y);
             yield return new WaitForSeconds(.1f);
@@ -115,7 +115,7 @@ public class EnemyController : MonoBehaviour {
     IEnumerator WalkRight()
     {   
         this.transform.rotation = Quaternion.AngleAxis(0, Vector3.up);
-        while(direction == StartDirection.MoveRight && flagDestory == false)
+        while(direction == StartDirection.MoveRight && flagDestroy == false)
         {
             this.GetComponent<Rigidbody2D>().velocity = new Vector2(2,this.GetComponent<Rigidbody2D>().velocity.y);
             yield return new WaitForSeconds(.1f);
