@@ -249,12 +249,12 @@ public class PlayerController : MonoBehaviour {
 		if(direction == true)
 		{
 			Vector3 temp = new Vector3(1.5f ,-0.1f, 0.01f) + this.transform.position;
-			GameObject bullet = ((GameObject)Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0)));
+			GameObject bullet = Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0));
 			bullet.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(20, 0); 
 		} else 
 		{
 			Vector3 temp = new Vector3(-1.5f ,-0.1f, 0.01f) + this.transform.position;
-			GameObject bullet = ((GameObject)Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0)));
+			GameObject bullet = Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0));
 			bullet.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(-20, 0); 
 		}
 		AudioEffect.Current.PlayShootBullet();

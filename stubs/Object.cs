@@ -20,9 +20,9 @@ namespace UnityEngine
 		/// <summary>
 		/// Copies the object and its components with their field values, named as "Name(Clone)".
 		/// </summary>
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject source = (GameObject)original;
+			GameObject source = original as GameObject;
 			GameObject copy = new GameObject(source.name + "(Clone)");
 			copy.tag = source.tag;
 			copy.transform.position = position;
@@ -32,7 +32,7 @@ namespace UnityEngine
 				copy.Attach(component.Copy());
 			}
 			Engine.Awaken();
-			return copy;
+			return (T)(Object)copy;
 		}
 	}
 
