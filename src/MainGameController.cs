@@ -154,11 +154,11 @@ public class MainGameController : MonoBehaviour
 			star2.SetActive(false);
 			star3.SetActive(false);
 			AudioEffect.Current.PlayGood();
-			yield return new WaitForSeconds((0.1f));
+			yield return new WaitForSeconds(0.1f);
 		} else if (starNo == 2) {
 			star1.SetActive(true);
 			AudioEffect.Current.PlayGood();
-			yield return new WaitForSeconds((0.7f));
+			yield return new WaitForSeconds(0.7f);
 			
 			AudioEffect.Current.PlayGreat();
 			star2.SetActive(true);
@@ -190,7 +190,7 @@ public class MainGameController : MonoBehaviour
 					aux += runningAux;
 					coinGameOverController.SetValue(aux.ToString());
 					AudioEffect.Current.PlayCountingScore();
-					yield return new WaitForSeconds((0.03f));
+					yield return new WaitForSeconds(0.03f);
 				}
 			} else if (score < 100) {
 				aux = 0;
@@ -204,9 +204,7 @@ public class MainGameController : MonoBehaviour
 				// Above 99 coins only the last 60 are animated, e.g. 250 counts from 191 to 250,
 				// which keeps the animation short.
 				aux = 0;
-				int tempScore = 0;
-				tempScore = score;
-				tempScore -= 60;
+				int tempScore = score - 60;
 				while (aux < 60) {
 					aux++;
 					coinGameOverController.SetValue((tempScore + aux).ToString());
