@@ -248,13 +248,13 @@ public class PlayerController : MonoBehaviour {
 		MainGameController.TotalBulletAmount--;
 		if(direction == true)
 		{
-			Vector3 temp = new Vector3(1.5f ,-0.1f, 0.01f) + this.transform.position;
-			GameObject bullet = Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0));
+			Vector3 spawnPosition = new Vector3(1.5f ,-0.1f, 0.01f) + this.transform.position;
+			GameObject bullet = Instantiate(bulletShoot, spawnPosition, Quaternion.Euler(0, 180, 0));
 			bullet.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(20, 0); 
 		} else 
 		{
-			Vector3 temp = new Vector3(-1.5f ,-0.1f, 0.01f) + this.transform.position;
-			GameObject bullet = Instantiate(bulletShoot, temp, Quaternion.Euler(0, 180, 0));
+			Vector3 spawnPosition = new Vector3(-1.5f ,-0.1f, 0.01f) + this.transform.position;
+			GameObject bullet = Instantiate(bulletShoot, spawnPosition, Quaternion.Euler(0, 180, 0));
 			bullet.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(-20, 0); 
 		}
 		AudioEffect.Current.PlayShootBullet();
