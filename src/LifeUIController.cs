@@ -22,7 +22,7 @@ public class LifeUIController : MonoBehaviour {
 	
 	public void SetValue(string value)
 	{
-		StartCoroutine(ShowNumber(value.ToString()));
+		StartCoroutine(ShowNumber(value));
 	}
 
 	IEnumerator ShowNumber(string score) 
